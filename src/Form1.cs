@@ -187,11 +187,15 @@ namespace 베리즈다운
             // Folder and file name are joined with a backslash, the same form IsInsideFolder
             // checked before this call.
             webclient.DownloadFileAsync(new Uri(URL), szPath + "\\" + szFileName);
-            label_FileName.Text = szFileName;
+            // Called on the worker thread, so the label is set on the window's thread.
+            Invoke((MethodInvoker)delegate { label_FileName.Text = szFileName; });
         }
 
         void webclient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
+            // The download was started from the worker, so this runs on a pool thread; the
+            // controls are updated on the window's thread.
+            if (InvokeRequired) { Invoke(new DownloadProgressChangedEventHandler(webclient_DownloadProgressChanged), sender, e); return; }
             // ProgressPercentage runs from 0 to 100, and the file bar keeps its default range, so
             // the value maps straight onto it.
             progressBar_File.Value = e.ProgressPercentage;
@@ -213,9 +217,12 @@ namespace 베리즈다운
                 hEvent.Set();
                 return;
             }
-            progressBar_Total.Value = progressBar_Total.Value + 1;
+            Invoke((MethodInvoker)delegate
+            {
+                progressBar_Total.Value = progressBar_Total.Value + 1;
 
-            this.label_Total.Text = progressBar_Total.Value + "/" + progressBar_Total.Maximum.ToString();
+                this.label_Total.Text = progressBar_Total.Value + "/" + progressBar_Total.Maximum.ToString();
+            });
 
             isSuccess = true;
             hEvent.Set();
@@ -478,19 +485,22 @@ namespace 베리즈다운
             
             isDownload = false;
          
-            // 다운로드 완료후 초기화
-            button_Down.Enabled = true;
-            button_Down.Text = "선택한 항목 다운로드";
-            button_BerryzInfo.Enabled = true;
-            treeView_BerryzInfo.Enabled = true;
-            textBox_BerryzUrl.Enabled = true;
+            // 다운로드 완료후 초기화 (on the window's thread)
+            Invoke((MethodInvoker)delegate
+            {
+                button_Down.Enabled = true;
+                button_Down.Text = "선택한 항목 다운로드";
+                button_BerryzInfo.Enabled = true;
+                treeView_BerryzInfo.Enabled = true;
+                textBox_BerryzUrl.Enabled = true;
 
-            label_RecvByte.Text = "0/0";
-            label_FileName.Text = "다운로드 대기중";
-            label_DownPercent.Text = "0%";
-            label_Total.Text = "0/0";
-            progressBar_File.Value = 0;
-            progressBar_Total.Value = 0;
+                label_RecvByte.Text = "0/0";
+                label_FileName.Text = "다운로드 대기중";
+                label_DownPercent.Text = "0%";
+                label_Total.Text = "0/0";
+                progressBar_File.Value = 0;
+                progressBar_Total.Value = 0;
+            });
         }
 
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
