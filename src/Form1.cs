@@ -95,7 +95,8 @@ namespace 베리즈다운
         /// <summary>
         /// Hands control from the WebClient completion handler to the waiting worker: each Set
         /// releases one WaitOne and resets itself, and a Set with nobody waiting is kept until the
-        /// next WaitOne.
+        /// next WaitOne. A run clears it before it starts, so a Set left by a cancelled file is
+        /// dropped.
         /// </summary>
         public static AutoResetEvent hEvent = new AutoResetEvent(false);
 
@@ -330,6 +331,7 @@ namespace 베리즈다운
                 textBox_BerryzUrl.Enabled = false;
                 isDownload = true;
 
+                hEvent.Reset();
                 backgroundWorker1.RunWorkerAsync();  // 다운로드 스램을 실행시킨다
 
                 button_Down.Text = "다운로드 중단";
@@ -485,7 +487,7 @@ namespace 베리즈다운
             
             isDownload = false;
          
-            // 다운로드 완료후 초기화 (on the window's thread)
+            // 다운로드 완료후 초기화
             Invoke((MethodInvoker)delegate
             {
                 button_Down.Enabled = true;

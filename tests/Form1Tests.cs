@@ -299,22 +299,24 @@ namespace 베리즈다운.Tests
         }
 
         [Fact]
-        public void Cancel_StopsTheRunAndReturnsToIdle()
+        public void Cancel_DuringAFile_ReturnsToIdle_AndALaterRunStartsClean()
         {
+            using (FileStream big = File.Create(Path.Combine(szSiteFolder, "my folder", "big.bin"))) big.SetLength(1L << 30);
             TreeNode root = FetchAll();
             Tree.SelectedNode = root;
             Click("하위항목모두선택ToolStripMenuItem");
-            string szServed = Path.Combine(szSiteFolder, "my folder", "데이터.bin");
-            File.Move(szServed, szServed + ".away");
+            // Pressed as soon as the large file starts, the way a person would, through the message queue.
+            Get<Label>("label_FileName").TextChanged += (s, e) =>
+            {
+                if (Get<Label>("label_FileName").Text == "big.bin") form.BeginInvoke((MethodInvoker)Get<Button>("button_Down").PerformClick);
+            };
             StartDownload();
-            Pump(200);
-            Get<Button>("button_Down").PerformClick();
-
+            WaitIdle();
+            Assert.False(File.Exists(Saved("my folder", "데이터.bin")));
             Assert.False(Get<bool>("isDownload"));
             AssertIdle();
 
-            // A later run starts clean.
-            File.Move(szServed + ".away", szServed);
+            Child(Child(root, "my folder"), "big.bin").Checked = false;
             StartDownload();
             WaitIdle();
             Assert.Equal(data, File.ReadAllBytes(Saved("my folder", "데이터.bin")));
