@@ -50,7 +50,7 @@ namespace 베리즈다운.Tests
             server = new ListingServer(szSiteFolder, nPort);
             szUrl = "http://127.0.0.1:" + nPort + "/";
 
-            typeof(Form1).GetField("szCurrentPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, szExeFolder);
+            Set("szCurrentPath", szExeFolder);
             form.Show();
         }
 
@@ -65,6 +65,11 @@ namespace 베리즈다운.Tests
         T Get<T>(string szName)
         {
             return (T)typeof(Form1).GetField(szName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        void Set(string szName, object value)
+        {
+            typeof(Form1).GetField(szName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
         }
 
         object Call(string szName, params object[] args)
@@ -266,8 +271,9 @@ namespace 베리즈다운.Tests
             root.Nodes.Add(new TreeNode("evil") { Tag = new CFileInfo("evil", "..\\..\\evil.txt", "1", "", false) });
             Tree.SelectedNode = root;
             Click("하위항목모두선택ToolStripMenuItem");
-            string szTotals = "";
+            string szTotals = "", szPercents = "";
             Get<Label>("label_Total").TextChanged += (s, e) => szTotals += Get<Label>("label_Total").Text + " ";
+            Get<Label>("label_DownPercent").TextChanged += (s, e) => szPercents += Get<Label>("label_DownPercent").Text + " ";
             StartDownload();
             WaitIdle();
 
@@ -276,6 +282,7 @@ namespace 베리즈다운.Tests
             Assert.Equal("deep", File.ReadAllText(Saved("my folder", "깊은 폴더", "z.txt")));
             Assert.False(File.Exists(Path.Combine(szBoxFolder, "evil.txt")));
             Assert.Contains("1/4 2/4 3/4", szTotals);
+            Assert.Contains("100%", szPercents);
             AssertIdle();
         }
 
@@ -313,7 +320,6 @@ namespace 베리즈다운.Tests
             StartDownload();
             WaitIdle();
             Assert.False(File.Exists(Saved("my folder", "데이터.bin")));
-            Assert.False(Get<bool>("isDownload"));
             AssertIdle();
 
             Child(Child(root, "my folder"), "big.bin").Checked = false;
@@ -334,10 +340,10 @@ namespace 베리즈다운.Tests
         [Fact]
         public void Close_IsRefusedWhileDownloading()
         {
-            typeof(Form1).GetField("isDownload", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
+            Set("isDownload", true);
             Assert.Equal("경고", Dialog(form.Close));
             Assert.True(form.Visible && !form.IsDisposed);
-            typeof(Form1).GetField("isDownload", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, false);
+            Set("isDownload", false);
         }
 
         [Fact]
