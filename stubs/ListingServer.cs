@@ -51,15 +51,16 @@ namespace Stubs
             try
             {
                 string[] segments = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                string szPath = Path.Combine(new[] { szRootPath }.Concat(segments).ToArray());
-                if (!segments.Contains("..") && Directory.Exists(szPath))
+                // A ".." segment would climb out of the served folder, so it answers 404.
+                string szPath = segments.Contains("..") ? "" : Path.Combine(new[] { szRootPath }.Concat(segments).ToArray());
+                if (Directory.Exists(szPath))
                 {
                     byte[] page = Encoding.UTF8.GetBytes(Listing(szPath));
                     response.ContentType = "text/html; charset=utf-8";
                     response.ContentLength64 = page.Length;
                     response.OutputStream.Write(page, 0, page.Length);
                 }
-                else if (!segments.Contains("..") && File.Exists(szPath))
+                else if (File.Exists(szPath))
                 {
                     using (FileStream file = File.OpenRead(szPath))
                     {
