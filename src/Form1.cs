@@ -129,8 +129,9 @@ namespace 베리즈다운
             {
                 // URL/FileName local/FilePath
                 string szURL = m.Groups[1].ToString().Trim();
-                // &nbsp; is stripped so that padded cells trim to empty.
-                string szFileName = m.Groups[2].ToString().Replace("&nbsp;", "").Trim();
+                // &nbsp; is stripped so that padded cells trim to empty; the name's other entities
+                // are decoded, since it names the entry in its address and its saved file.
+                string szFileName = WebUtility.HtmlDecode(m.Groups[2].ToString().Replace("&nbsp;", "")).Trim();
                 // A size cell that ends up empty here is what marks the entry as a folder.
                 string szFileSize = m.Groups[3].ToString().Replace("&nbsp;", "").Trim();
                 string szFileDate = m.Groups[4].ToString().Replace("&nbsp;", "").Trim();
@@ -443,12 +444,18 @@ namespace 베리즈다운
                         SavePath = SavePath.Replace('/', '\\');
 
                         // 저장 위치가 실행 폴더 밖이면 건너뛴다
-                        string szSaveFolder = Path.Combine(szCurrentPath, SavePath);
+                        string szSaveFolder;
                         string szSaveFileName = ((CFileInfo)treeNode.Nodes[i].Tag).szFileName;
                         // Both the folder and the full file path must resolve inside
-                        // szCurrentPath; a name whose .. segments climb out is skipped without a
-                        // download and is not counted on the total bar.
-                        if (!IsInsideFolder(szSaveFolder, szCurrentPath) || !IsInsideFolder(szSaveFolder + "\\" + szSaveFileName, szCurrentPath)) continue;
+                        // szCurrentPath; a name whose .. segments climb out, or that holds a
+                        // character a local path cannot, is skipped without a download and is not
+                        // counted on the total bar.
+                        try
+                        {
+                            szSaveFolder = Path.Combine(szCurrentPath, SavePath);
+                            if (!IsInsideFolder(szSaveFolder, szCurrentPath) || !IsInsideFolder(szSaveFolder + "\\" + szSaveFileName, szCurrentPath)) continue;
+                        }
+                        catch (Exception) { continue; }
 
                         // Repeats the same file until the completion handler reports success; a
                         // cancel wakes the wait with isDownload false, so the method returns
@@ -564,8 +571,9 @@ namespace 베리즈다운
 
         /// <summary>
         /// Replaces the selected folder's children with a full recursive fetch from its FullPath,
-        /// which is its URL. The fetch completes before the old children are cleared, and an empty
-        /// listing leaves the folder empty with a warning.
+        /// which is its URL. The fetch completes before the old children are cleared, so a failed
+        /// fetch is shown as an error and changes nothing, and an empty listing leaves the folder
+        /// empty with a warning.
         /// </summary>
         private void 하위모든노드탐색ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -580,7 +588,17 @@ namespace 베리즈다운
                 return;
             }
 
-            TreeNode ChildberryzNode = GetBerryzTree(treeNode.FullPath, treeNode.Text, true);
+            TreeNode ChildberryzNode;
+            try
+            {
+                ChildberryzNode = GetBerryzTree(treeNode.FullPath, treeNode.Text, true);
+            }
+            catch (Exception ex)
+            {
+                // Nothing is cleared yet, so a failed fetch leaves the folder as it was.
+                MessageBox.Show(ex.Message, "에러", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             // 트리항목 삭제 (초기화)
             treeNode.Nodes.Clear();
@@ -613,7 +631,17 @@ namespace 베리즈다운
                 return;
             }
 
-            TreeNode ChildberryzNode = GetBerryzTree(treeNode.FullPath, treeNode.Text);
+            TreeNode ChildberryzNode;
+            try
+            {
+                ChildberryzNode = GetBerryzTree(treeNode.FullPath, treeNode.Text);
+            }
+            catch (Exception ex)
+            {
+                // Nothing is cleared yet, so a failed fetch leaves the folder as it was.
+                MessageBox.Show(ex.Message, "에러", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             // 트리항목 삭제 (초기화)
             treeNode.Nodes.Clear();

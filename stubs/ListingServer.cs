@@ -1,10 +1,10 @@
 /*
  * Stand-in for the file server whose HTML listing pages the program reads; no real one can be had
  * here. It serves one local folder on 127.0.0.1: a folder's address answers a page with one row
- * per entry in the form Form1's listing regex reads (a filename cell with the link, a filesize
- * cell with the byte count or &nbsp; for a folder, a filedate cell), a file's address answers its
- * bytes with Content-Length, and anything else answers 404. Addresses are percent-decoded, and
- * empty segments (a trailing or doubled slash) are passed over.
+ * per entry in the form Form1's listing regex reads (a filename cell with the link and the name,
+ * its &, < and > escaped, a filesize cell with the byte count or &nbsp; for a folder, a filedate
+ * cell), a file's address answers its bytes with Content-Length, and anything else answers 404.
+ * Addresses are percent-decoded, and empty segments (a trailing or doubled slash) are passed over.
  * Start: dotnet run --project stubs -- FOLDER PORT
  */
 using System;
@@ -90,7 +90,7 @@ namespace Stubs
             {
                 string szSize = entry is FileInfo ? ((FileInfo)entry).Length.ToString() : "&nbsp;";
                 html.AppendFormat("<tr><td class=\"filename\"><a href=\"{0}\">{1}</a></td><td class=\"filesize\">{2}</td><td class=\"filedate\">{3:yyyy-MM-dd HH:mm}</td></tr>\n",
-                    Uri.EscapeDataString(entry.Name), entry.Name, szSize, entry.LastWriteTime);
+                    Uri.EscapeDataString(entry.Name), entry.Name.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;"), szSize, entry.LastWriteTime);
             }
             return html.Append("</table></body></html>\n").ToString();
         }

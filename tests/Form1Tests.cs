@@ -84,22 +84,23 @@ namespace 베리즈다운.Tests
             Get<ToolStripMenuItem>(szItem).PerformClick();
         }
 
-        /// <summary>Runs act, answering the first message box it opens with reply; returns its caption, or null.</summary>
+        /// <summary>Runs act, answering each message box it opens with reply; returns their captions, space-joined, or null.</summary>
         static string Dialog(Action act, DialogResult reply = DialogResult.OK)
         {
             string szCaption = null;
+            Form answered = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1));
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1) && f != answered);
                 if (box == null) return;
-                timer.Stop();
-                szCaption = box.Text;
+                answered = box;
+                szCaption = szCaption == null ? box.Text : szCaption + " " + box.Text;
                 box.DialogResult = reply;
             };
             timer.Start();
-            act();
-            timer.Stop();
+            try { act(); }
+            finally { timer.Stop(); }
             return szCaption;
         }
 
@@ -212,6 +213,10 @@ namespace 베리즈다운.Tests
             Click("하위노드탐색ToolStripMenuItem");
             Assert.Equal(new[] { "깊은 폴더", "데이터.bin" }, Texts(folder));
             Assert.Empty(Child(folder, "깊은 폴더").Nodes);
+
+            Directory.Delete(Path.Combine(szSiteFolder, "my folder"), true);
+            Assert.Equal("에러", Dialog(() => Click("하위노드탐색ToolStripMenuItem")));
+            Assert.Equal(new[] { "깊은 폴더", "데이터.bin" }, Texts(folder));
         }
 
         [Fact]
@@ -226,6 +231,11 @@ namespace 베리즈다운.Tests
             TreeNode root2 = Tree.Nodes[1];
             Assert.Equal(new[] { "empty", "my folder", "a.txt" }, Texts(root2));
             Assert.Equal(new[] { "z.txt" }, Texts(Child(Child(root2, "my folder"), "깊은 폴더")));
+
+            Tree.SelectedNode = Child(root2, "my folder");
+            Directory.Delete(Path.Combine(szSiteFolder, "my folder"), true);
+            Assert.Equal("알림 에러", Dialog(() => Click("하위모든노드탐색ToolStripMenuItem"), DialogResult.Yes));
+            Assert.Equal(new[] { "깊은 폴더", "데이터.bin" }, Texts(Child(root2, "my folder")));
         }
 
         [Fact]
