@@ -50,7 +50,7 @@ namespace 베리즈다운
             InitializeComponent();
 
             FileInfo fi = new FileInfo(Application.ExecutablePath);
-            szCurrentPath = fi.Directory.FullName.ToString();
+            szCurrentPath = fi.Directory.FullName;
             isDownload = false;
 
             // 다운로드할 인터넷 옵션을 초기화 한다.
