@@ -137,7 +137,7 @@ namespace 베리즈다운
                 string szFileDate = m.Groups[4].ToString().Replace("&nbsp;", "").Trim();
 
                 // 폴더 여부 판별
-                CFileInfo fileInfo = new CFileInfo(szURL, szFileName, szFileSize, szFileDate, (szFileSize.Length == 0) ? true : false);
+                CFileInfo fileInfo = new CFileInfo(szURL, szFileName, szFileSize, szFileDate, szFileSize.Length == 0);
                 
                 // 그대로 노드에 삽입
                 berryzNode.Nodes.Add(szFileName);
